@@ -1,6 +1,6 @@
 // Stand-in for Windows Script Host's object model (IWshRuntimeLibrary), a Windows COM component
 // that can't run here. It holds only what Program.cs calls: Save writes the shortcut at the path
-// given to CreateShortcut as plain text lines, one for each value set.
+// given to CreateShortcut as plain text lines, one for each of its three values.
 using System.IO;
 
 namespace IWshRuntimeLibrary
